@@ -347,7 +347,7 @@ namespace TodoList {
       // Get the current position of the mouse
       Point newPosition = e.GetPosition(tvList);
       IInputElement control = tvList.InputHitTest(newPosition) as IInputElement;
-      if (control != null && control is TextBlock) {
+      if (control != null && control is TextBlock && e.Effects != DragDropEffects.None) {
         (control as TextBlock).Background = Brushes.Green;
       }
     }
@@ -474,9 +474,9 @@ namespace TodoList {
 						// Same pattern as the tree: this blocks until tvList_Drop has set
 						// draggedTask, targetList and the returned effect.
 						DragDropEffects droppedDragEffect = DragDrop.DoDragDrop(this.lstBoxTasks, this.lstBoxTasks.SelectedItem as ToDoTaskModel, DragDropEffects.Copy | DragDropEffects.Move);
-						if (draggedTask != null && targetList != null && 
+						if (draggedTask != null && targetList != null && (
 	             ((targetList is SubListModel) && (tvList.SelectedItem as SubListModel) != targetList) ||
-							  droppedDragEffect == DragDropEffects.Copy) {
+							  droppedDragEffect == DragDropEffects.Copy)) {
 							if (droppedDragEffect == DragDropEffects.Move) {
 								SubListModel currentList = tvList.SelectedItem as SubListModel;
 								// The original is removed from the list shown in the task box, and
