@@ -278,8 +278,7 @@ namespace TodoList {
       // DataContext, so this yields the SubListModel under the cursor.
       DependencyObject visual = VisualTreeHelper.HitTest(treeView, location).VisualHit;
       if (visual is FrameworkElement) {
-        object item = (visual as FrameworkElement).DataContext;
-        result =  item;
+        result = (visual as FrameworkElement).DataContext;
       }
       return result;
     }
@@ -346,7 +345,7 @@ namespace TodoList {
 
       // Get the current position of the mouse
       Point newPosition = e.GetPosition(tvList);
-      IInputElement control = tvList.InputHitTest(newPosition) as IInputElement;
+      IInputElement control = tvList.InputHitTest(newPosition);
       if (control != null && control is TextBlock && e.Effects != DragDropEffects.None) {
         (control as TextBlock).Background = Brushes.Green;
       }
