@@ -20,13 +20,13 @@ namespace TodoList {
 				throw new ArgumentException("Target must be a SolidColorBrush");
 			}
 			if (value == null) {
-				return new SolidColorBrush(Color.FromRgb(255, 255, 255));
+				return new SolidColorBrush(Colors.White);
 			} else if (value is ColorModel) {
 				ColorModel finalColor = value as ColorModel;
 				return new SolidColorBrush(Color.FromRgb((byte)finalColor.R, (byte)finalColor.G, (byte)finalColor.B));
 			} else {
 				// Nothing good has happened. Regurgitate.
-				return new SolidColorBrush(Color.FromRgb(255, 255, 255));
+				return new SolidColorBrush(Colors.White);
 			}
 		}
 
