@@ -7,8 +7,8 @@ using Xunit;
 
 namespace ToDoBusiness.Tests {
 	/// <summary>
-	/// Save on close and the load on the next start (jobs 1 and 10), with the stores in a
-	/// temporary folder: on Linux ApplicationData is $XDG_CONFIG_HOME.
+	/// Save on close and the load on the next start, with the stores in a temporary folder: on
+	/// Linux ApplicationData is $XDG_CONFIG_HOME.
 	/// </summary>
 	public class StoreTests : IDisposable {
 		private string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

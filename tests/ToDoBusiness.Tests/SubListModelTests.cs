@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ToDoBusiness.Tests {
 	/// <summary>
-	/// What Window1 relies on for rename (job 4) and for dragging lists and tasks (jobs 8, 9).
+	/// What Window1 relies on for rename and for dragging lists and tasks.
 	/// </summary>
 	public class SubListModelTests {
 		[Fact]
